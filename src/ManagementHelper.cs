@@ -46,7 +46,7 @@ namespace Comm.Helper
             Object app = HttpContext.Current.Application["HDDID"];
             // If the WMI query finds nothing, an empty string is returned, and every later call
             // queries WMI again.
-            String hdInfo = (app != null) ? app.ToJson() : "";
+            String hdInfo = (app != null) ? app.ToString() : "";
             if (String.IsNullOrEmpty(hdInfo))
             {
                 ManagementClass cimobject2 = new ManagementClass("Win32_DiskDrive");
