@@ -157,19 +157,16 @@ namespace Comm.Helper
                     //验证身份
                     strCommand = "";
                     strCommand = "AUTH LOGIN" + "\r\n";
-                    strCommand += "\r\n";
                     Commands[iCommand] = strCommand;
                     iCommand++;
 
                     strCommand = "";
                     strCommand = Encode(UserName) + "\r\n";
-                    strCommand += "\r\n";
                     Commands[iCommand] = strCommand;
                     iCommand++;
 
                     strCommand = "";
                     strCommand = Encode(Password) + "\r\n";
-                    strCommand += "\r\n";
                     Commands[iCommand] = strCommand;
                     iCommand++;
                 }

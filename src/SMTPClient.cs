@@ -65,10 +65,9 @@ namespace Comm.Helper
         /// <returns></returns>
         public bool DoesStringContainSMTPCode(string Message, string SMTPCode)
         {
-            // Searches only the first 10 characters of the reply. A reply shorter than 10
-            // characters, including the "" returned when the connection is closed, throws
-            // ArgumentOutOfRangeException.
-            return ((Message.IndexOf(SMTPCode, 0, 10) == -1) ? false : true);
+            // Searches only the first 10 characters of the reply, or the whole reply where it is
+            // shorter.
+            return ((Message.IndexOf(SMTPCode, 0, Math.Min(10, Message.Length)) == -1) ? false : true);
         }
     }
 }
