@@ -264,7 +264,7 @@ namespace Comm.Helper
         {
 
             Image image = Image.FromFile(imagePath);
-            string tbImgPath = GetThumbnailName(imagePath, toWidth, toHeight);  //缩略图路径
+            string tbImgPath = WebHelper.CommonImageSize.ImagesRuleComm.FormatExtension(new[] { toWidth, toHeight }, imagePath);  //缩略图路径
 
 
 
@@ -923,15 +923,15 @@ namespace Comm.Helper
                     y = 10;
                     break;
                 case WaterMarkPosition.WMP_Left_Bottom:
-                    x = _width - newWidth - 10;
-                    y = 10;
+                    x = 10;
+                    y = _height - newHeight - 10;
                     break;
                 case WaterMarkPosition.WMP_Right_Top:
                     x = _width - newWidth - 10;
-                    y = _height - newHeight - 10;
+                    y = 10;
                     break;
                 case WaterMarkPosition.WMP_Right_Bottom:
-                    x = 10;
+                    x = _width - newWidth - 10;
                     y = _height - newHeight - 10;
                     break;
             }
