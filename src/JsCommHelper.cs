@@ -46,7 +46,7 @@ namespace Comm.Helper
             // The message is HTML-encoded here because it lands in markup, while the script copies
             // use JavaScript string encoding.
             HttpContext.Current.Response.Write(HttpUtility.HtmlEncode(sMessage));
-            HttpContext.Current.Response.Write("<script>");
+            HttpContext.Current.Response.Write("</noscript>");
         }
 
         public static void Refresh()
