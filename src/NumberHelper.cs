@@ -33,9 +33,9 @@ namespace Comm.Helper
             string r31 = "";
             // Adds a single 零 where a group boundary falls inside a run of zeros. For 10005 the
             // padded string is "000000010005.00", so the parts are "壹万" + "零" + "伍元", giving
-            // 壹万零伍元.
+            // 壹万零伍元. An empty 万 group after a 亿 group takes the one 零 of the first boundary.
             if (str[3] == '0' || str[4] == '0') r21 = "零";
-            if (str[7] == '0' || str[8] == '0') r31 = "零";
+            if ((str[7] == '0' || str[8] == '0') && (r1 == "" || r2 != "")) r31 = "零";
 
             string r = r1 + r21 + r2 + r31 + r3;
             int i1;
