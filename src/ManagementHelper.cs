@@ -23,14 +23,16 @@ namespace Comm.Helper
             //cpu序列号     
             if (String.IsNullOrEmpty(cpuInfo))
             {
-                ManagementClass cimobject2 = new ManagementClass("Win32_Processor");
-                ManagementObjectCollection moc2 = cimobject2.GetInstances();
-
-                foreach (ManagementObject mo in moc2)
+                using (ManagementClass cimobject2 = new ManagementClass("Win32_Processor"))
+                using (ManagementObjectCollection moc2 = cimobject2.GetInstances())
                 {
-                    // IDs of every processor are joined with no separator, so two CPUs give one
-                    // long string.
-                    cpuInfo += mo.Properties["ProcessorId"].Value.ToString();
+                    foreach (ManagementObject mo in moc2)
+                    {
+                        // IDs of every processor are joined with no separator, so two CPUs give one
+                        // long string.
+                        cpuInfo += mo.Properties["ProcessorId"].Value.ToString();
+                        mo.Dispose();
+                    }
                 }
             }
 
@@ -49,13 +51,16 @@ namespace Comm.Helper
             String hdInfo = (app != null) ? app.ToString() : "";
             if (String.IsNullOrEmpty(hdInfo))
             {
-                ManagementClass cimobject2 = new ManagementClass("Win32_DiskDrive");
-                ManagementObjectCollection moc2 = cimobject2.GetInstances();
-                foreach (ManagementObject mo in moc2)
+                using (ManagementClass cimobject2 = new ManagementClass("Win32_DiskDrive"))
+                using (ManagementObjectCollection moc2 = cimobject2.GetInstances())
                 {
-                    // Disk model names are appended in the order WMI enumerates the drives.
-                    hdInfo += (string)mo.Properties["Model"].Value;
-                }               
+                    foreach (ManagementObject mo in moc2)
+                    {
+                        // Disk model names are appended in the order WMI enumerates the drives.
+                        hdInfo += (string)mo.Properties["Model"].Value;
+                        mo.Dispose();
+                    }
+                }
             }
             return hdInfo;
         }
@@ -71,15 +76,17 @@ namespace Comm.Helper
             //网卡MAC 
             if (String.IsNullOrEmpty(macInfo))
             {
-                ManagementClass mc = new ManagementClass("Win32_NetworkAdapterConfiguration");
-                ManagementObjectCollection moc = mc.GetInstances();
-                foreach (ManagementObject mo in moc)
+                using (ManagementClass mc = new ManagementClass("Win32_NetworkAdapterConfiguration"))
+                using (ManagementObjectCollection moc = mc.GetInstances())
                 {
-                    // Only IP-enabled adapters add their MAC address. Addresses are joined with no
-                    // separator.
-                    if ((bool)mo["IPEnabled"]) macInfo += mo["MacAddress"].ToString();
-                    // Each WMI object is disposed as soon as it is read.
-                    mo.Dispose();
+                    foreach (ManagementObject mo in moc)
+                    {
+                        // Only IP-enabled adapters add their MAC address. Addresses are joined with no
+                        // separator.
+                        if ((bool)mo["IPEnabled"]) macInfo += mo["MacAddress"].ToString();
+                        // Each WMI object is disposed as soon as it is read.
+                        mo.Dispose();
+                    }
                 }
             }
             return macInfo;

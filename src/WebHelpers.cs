@@ -55,7 +55,7 @@ namespace Comm.Helper
             {
                 cookie.Path = FormsAuthentication.FormsCookiePath;
                 cookie.Expires = DateTime.Now.AddDays(-2);
-                cookie.Domain = HttpContext.Current.Request.Url.DnsSafeHost;
+                cookie.Domain = FormsAuthentication.CookieDomain;
                 HttpContext.Current.Response.Cookies.Set(cookie);
             }
         }

@@ -14,7 +14,7 @@ namespace System.Management
     /// <summary>
     /// WMI 类：按类名读取本机的实例
     /// </summary>
-    public class ManagementClass
+    public class ManagementClass : IDisposable
     {
         private readonly string path;
 
@@ -36,6 +36,10 @@ namespace System.Management
                 default:
                     throw new NotSupportedException("No stand-in for WMI class " + path);
             }
+        }
+
+        public void Dispose()
+        {
         }
 
         /// <summary>
@@ -91,7 +95,7 @@ namespace System.Management
     /// <summary>
     /// WMI 实例集合
     /// </summary>
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         private readonly List<ManagementObject> items;
 
@@ -103,6 +107,10 @@ namespace System.Management
         public IEnumerator GetEnumerator()
         {
             return items.GetEnumerator();
+        }
+
+        public void Dispose()
+        {
         }
     }
 

@@ -63,6 +63,7 @@ namespace Comm.Helper.Tests
 
             WebHelpers.UserLogOut();
             Assert.InRange(HttpContext.Current.Response.Cookies["PassportAuth"].Expires, DateTime.Now.AddDays(-3), DateTime.Now.AddDays(-1));
+            Assert.Equal("site.example", HttpContext.Current.Response.Cookies["PassportAuth"].Domain);
         });
 
         [Fact]
