@@ -206,7 +206,7 @@ namespace Comm.Helper
             if (randomLength != null)
             {
                 Random Random = new Random();
-                while (randomLength > 1)
+                while (randomLength > 0)
                 {
                     fileName.Append(Random.Next(0, 10));
 
@@ -463,20 +463,22 @@ namespace Comm.Helper
             try
             {
                 WebRequest myre = WebRequest.Create(fileURL);
-                WebResponse herp = myre.GetResponse();
-                Stream file = herp.GetResponseStream();
-                stream = new FileStream(filePath, System.IO.FileMode.Create);
-                byte[] wby = new byte[4096];
-                int osize = file.Read(wby, 0, wby.Length);
-                while (osize > 0)
+                using (WebResponse herp = myre.GetResponse())
+                using (Stream file = herp.GetResponseStream())
                 {
-                    stream.Write(wby, 0, osize);
-                    osize = file.Read(wby, 0, wby.Length);
+                    stream = new FileStream(filePath, System.IO.FileMode.Create);
+                    byte[] wby = new byte[4096];
+                    int osize = file.Read(wby, 0, wby.Length);
+                    while (osize > 0)
+                    {
+                        stream.Write(wby, 0, osize);
+                        osize = file.Read(wby, 0, wby.Length);
+                    }
                 }
             }
             catch
             {
-
+                throw;
             }
             finally
             {
@@ -501,7 +503,7 @@ namespace Comm.Helper
 
             try
             {
-                myStream = new FileStream(context.Server.MapPath(fileURL), System.IO.FileMode.Open);
+                myStream = new FileStream(context.Server.MapPath(fileURL), System.IO.FileMode.Open, FileAccess.Read, FileShare.Read);
                 if (myStream.Length != 0)
                 {
                     byte[] fileBuffer = new byte[myStream.Length];
@@ -513,8 +515,11 @@ namespace Comm.Helper
             }
             finally
             {
-                myStream.Close();
-                myStream.Dispose();
+                if (myStream != null)
+                {
+                    myStream.Close();
+                    myStream.Dispose();
+                }
             }
         }
         #endregion
@@ -597,7 +602,7 @@ namespace Comm.Helper
         public static string ReadFile(string readpath)
         {
             StringBuilder sb = new StringBuilder();
-            using (StreamReader sr = new StreamReader(readpath))
+            using (StreamReader sr = new StreamReader(readpath, Encoding.GetEncoding("GB2312")))
             {
                 string tempstring;
                 while ((tempstring = sr.ReadLine()) != null)
@@ -689,7 +694,7 @@ namespace Comm.Helper
             }
             else
             {
-                fileList = Directory.GetFileSystemEntries(srcPath);
+                fileList = Directory.GetFiles(srcPath);
             }
 
             foreach (string file in fileList)
@@ -726,33 +731,34 @@ namespace Comm.Helper
         {
             try
             {
-                System.Drawing.Image img = System.Drawing.Image.FromFile(oldpath);
-                System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(img.Width, img.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-                System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp);
-                g.Clear(System.Drawing.Color.White);
-                g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-                g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.High;
-                g.DrawImage(img, 0, 0, img.Width, img.Height);
-                switch (wmtType)
+                using (System.Drawing.Image img = System.Drawing.Image.FromFile(oldpath))
+                using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(img.Width, img.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
                 {
-                    case WaterMarkType.ImageMark:
-                        addWatermarkImage(g, sWaterMarkContent, _watermarkPosition, img.Width, img.Height);
-                        break;
-                    case WaterMarkType.TextMark:
-                        addWatermarkText(g, sWaterMarkContent, _watermarkPosition, img.Width, img.Height, _watermarkColor);
-                        break;
+                    g.Clear(System.Drawing.Color.White);
+                    g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
+                    g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.High;
+                    g.DrawImage(img, 0, 0, img.Width, img.Height);
+                    switch (wmtType)
+                    {
+                        case WaterMarkType.ImageMark:
+                            addWatermarkImage(g, sWaterMarkContent, _watermarkPosition, img.Width, img.Height);
+                            break;
+                        case WaterMarkType.TextMark:
+                            addWatermarkText(g, sWaterMarkContent, _watermarkPosition, img.Width, img.Height, _watermarkColor);
+                            break;
+                    }
+                    bmp.Save(newpath);
                 }
-                bmp.Save(newpath);
-                bmp.Dispose();
-                img.Dispose();
             }
             catch
             {
                 //防止黑图
-                if (File.Exists(oldpath))
+                if (File.Exists(newpath))
                 {
-                    File.Delete(oldpath);
+                    File.Delete(newpath);
                 }
+                throw;
             }
         }
         #endregion
@@ -777,6 +783,7 @@ namespace Comm.Helper
             //字体大小从大向小试探,只要有一个字体合适就停止       
             for (int i = 0; i < sizes.Length; i++)
             {
+                if (crFont != null) crFont.Dispose();
                 crFont = new System.Drawing.Font("Arial Black", sizes[i], System.Drawing.FontStyle.Bold);
 
                 crSize = picture.MeasureString(_watermarkText, crFont);
@@ -826,13 +833,20 @@ namespace Comm.Helper
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 
             //在指定位置画使用指定颜色前景文字         
-            g.DrawString(_watermarkText, crFont, new System.Drawing.SolidBrush(_watermarkColor), TextPos.X, TextPos.Y, System.Drawing.StringFormat.GenericDefault);
+            System.Drawing.Brush foreBrush = new System.Drawing.SolidBrush(_watermarkColor);
+            g.DrawString(_watermarkText, crFont, foreBrush, TextPos.X, TextPos.Y, System.Drawing.StringFormat.GenericDefault);
             g.Save();
 
             g.Dispose();
 
-            addWatermarkImage(picture, new System.Drawing.Bitmap(bmpOut),
+            foreBrush.Dispose();
+
+            crFont.Dispose();
+
+            addWatermarkImage(picture, bmpOut,
                 _watermarkPosition, _width, _height);
+
+            bmpOut.Dispose();
         }
 
         #endregion
@@ -958,9 +972,10 @@ namespace Comm.Helper
             //图片格式没有进行检查
 
 
-            System.Drawing.Image img = new System.Drawing.Bitmap(WaterMarkPicPath);
-
-            addWatermarkImage(picture, img, _watermarkPosition, _width, _height);
+            using (System.Drawing.Image img = new System.Drawing.Bitmap(WaterMarkPicPath))
+            {
+                addWatermarkImage(picture, img, _watermarkPosition, _width, _height);
+            }
         }
         #endregion
 

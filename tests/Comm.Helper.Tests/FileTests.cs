@@ -111,6 +111,10 @@ namespace Comm.Helper.Tests
             }
             FileHelper.AddWaterMark(Path.Combine(folder, "old.png"), Path.Combine(folder, "text.png"), FileHelper.WaterMarkType.TextMark, "Mark", FileHelper.WaterMarkPosition.WMP_Left_Top, Color.Red);
             Assert.Equal(new Size(200, 200), SizeOf(Path.Combine(folder, "text.png")));
+
+            Assert.ThrowsAny<Exception>(() => FileHelper.AddWaterMark(Path.Combine(folder, "old.png"), Path.Combine(folder, "lost.png"), FileHelper.WaterMarkType.ImageMark, Path.Combine(folder, "missing.png"), FileHelper.WaterMarkPosition.WMP_Left_Top, Color.Red));
+            Assert.True(File.Exists(Path.Combine(folder, "old.png")));
+            Assert.False(File.Exists(Path.Combine(folder, "lost.png")));
         }
 
         [Fact]
@@ -131,6 +135,7 @@ namespace Comm.Helper.Tests
             FileHelper.DownLoadFile(url + "file.bin", path);
             listener.Stop();
             Assert.Equal(served, File.ReadAllBytes(path));
+            Assert.Throws<WebException>(() => FileHelper.DownLoadFile(url + "file.bin", path));
         }
 
         [Fact]
@@ -139,7 +144,10 @@ namespace Comm.Helper.Tests
             StringWriter output = Site.Request();
             File.WriteAllText(HttpContext.Current.Server.MapPath("~/report.txt"), "report data");
             HttpContext.Current.Response.Write("page before");
-            FileHelper.HttpDownLoadFile("~/report.txt", "报表 1.txt");
+            using (new FileStream(HttpContext.Current.Server.MapPath("~/report.txt"), FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                FileHelper.HttpDownLoadFile("~/report.txt", "报表 1.txt");
+            }
             Assert.Equal("report data", output.ToString());
             Assert.Equal("application/octet-stream", HttpContext.Current.Response.ContentType);
             Assert.Equal("attachment;filename=" + HttpUtility.UrlEncode("报表 1.txt") + ";", HttpContext.Current.Response.Headers["Content-Disposition"]);
@@ -151,6 +159,7 @@ namespace Comm.Helper.Tests
             string folder = NewFolder(), file = Path.Combine(folder, "a.txt");
             FileHelper.WriteFile(file, "中文\r\n第二行");
             Assert.Equal(Encoding.GetEncoding("GB2312").GetBytes("中文\r\n第二行" + Environment.NewLine), File.ReadAllBytes(file));
+            Assert.Equal("中文第二行", FileHelper.ReadFile(file));
             File.WriteAllText(file, "one\ntwo\n");
             Assert.Equal("onetwo", FileHelper.ReadFile(file));
 
