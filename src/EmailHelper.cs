@@ -99,15 +99,16 @@ namespace Comm.Helper
             bool Authentication, string UserName, string Password, string To, string DisplayToName,
             Prioritys Priority, bool Html, string Base, string Subject, string Message)
         {
+            SMTPClient client = null;
             try
             {
                 //判断用何种方式发送，是否用smtp验证
-                SMTPClient client = new SMTPClient();
+                client = new SMTPClient();
                 //连接邮件服务器
                 client.Connect(SmtpHost, Port);
                 //判断是否连接成功
                 bool bConnected = client.isConnected();
-                // Both early returns leave only ErrorMessage set and do not close the connection.
+                // Both early returns leave only ErrorMessage set.
                 if (!bConnected)
                 {
                     strErrMessage = "Smtp服务器连接失败...";
@@ -171,7 +172,7 @@ namespace Comm.Helper
                     iCommand++;
                 }
                 strCommand = "";
-                strCommand = "MAIL FROM: " + "<" + From + ">" + "AUTH=" + From;
+                strCommand = "MAIL FROM: " + "<" + From + ">" + " AUTH=" + From;
                 strCommand += "\r\n";
                 Commands[iCommand] = strCommand;
                 iCommand++;
@@ -200,8 +201,8 @@ namespace Comm.Helper
                 strCommand += "MIME-Version: 1.0";
                 strCommand += "\r\n";
 
-                // Priority is formatted as its enum name, so the header reads "HIGH" and not 1.
-                strCommand += "X-Priority: " + Priority;
+                // X-Priority takes the number (HIGH is 1), X-MSMail-Priority the name.
+                strCommand += "X-Priority: " + (int)Priority;
                 strCommand += "\r\n";
                 strCommand += "X-MSMail-Priority: " + Priority;
                 strCommand += "\r\n";
@@ -213,25 +214,27 @@ namespace Comm.Helper
                 {
                     strCommand += "Content-Type: text/plain;";
                 }
-                strCommand += "\r\n";
-                // The charset parameter is written on its own header line, and the body is sent in
-                // the ANSI code page through SendCommandToServer. Text outside ISO-8859-1 may
-                // therefore arrive garbled.
-                strCommand += "charset=\"iso-8859-1\"";
+                strCommand += " ";
+                // The body is sent in the ANSI code page through SendCommandToServer, so the
+                // charset parameter names that code page, and the text goes as 8bit.
+                strCommand += "charset=\"" + Encoding.Default.WebName + "\"";
                 strCommand += "\r\n";
                 if (Html)
                 {
-                    strCommand += "Content-Transfer-Encoding: text/html;";
+                    strCommand += "Content-Transfer-Encoding: 8bit";
                 }
                 else
                 {
-                    strCommand += "Content-Transfer-Encoding: text/plain;";
+                    strCommand += "Content-Transfer-Encoding: 8bit";
                 }
                 strCommand += "\r\n";
                 strCommand += "Content-Base: " + "\"" + Base + "\"";
                 strCommand += "\r\n\r\n";
                 //邮件正文
                 strCommand += Message;
+                // A line that starts with "." gets a second "." so that only the lone "." below
+                // ends the DATA section.
+                strCommand = strCommand.Replace("\n.", "\n..");
                 // The lone "." ends the DATA section.
                 strCommand += "\r\n" + "." + "\r\n";
                 Commands[iCommand] = strCommand;
@@ -260,8 +263,8 @@ namespace Comm.Helper
                             break;
                         }
                         // When no code in the list matches, the message is chosen from the codes
-                        // below, and sending stops before QUIT. A code not listed leaves
-                        // ErrorMessage unchanged while still stopping.
+                        // below, and sending stops before QUIT. A code not listed, or no reply, gives
+                        // "发送失败" with the server's reply.
                         if (iCommand == rstrExpectedCodes.Length - 1)
                         {
                             if (client.DoesStringContainSMTPCode(strResponse1, "500"))
@@ -336,6 +339,10 @@ namespace Comm.Helper
                             {
                                 strErrMessage = "需要认证";
                             }
+                            else
+                            {
+                                strErrMessage = "发送失败" + strResponse1;
+                            }
                             return;
                         }
                     }
@@ -349,6 +356,10 @@ namespace Comm.Helper
             catch (Exception ex)
             {
                 strErrMessage = strErrMessage + ex.Message + " " + ex.StackTrace;
+            }
+            finally
+            {
+                if (client != null) client.Close();
             }
         }
     }

@@ -48,9 +48,10 @@ namespace Comm.Helper
 
                 // With no arguments, SmtpClient takes its host, port and credentials from the
                 // system.net/mailSettings section of the application configuration.
-                SmtpClient client = new SmtpClient();
-
-                client.Send(message);
+                using (SmtpClient client = new SmtpClient())
+                {
+                    client.Send(message);
+                }
             }
         }
 
@@ -66,19 +67,24 @@ namespace Comm.Helper
         /// <param name="smtpServerName">跟发送与接受人对应的stmp服务器地址如   smtp.gmail.com</param>
         public static void SendForNet(string userName, string password, string From, string mailTo, String subject, string body, String smtpServerName)
         {
-            // The body is always sent as HTML. The client uses the default port 25 and does not
-            // enable SSL, and neither the message nor the client is disposed here.
+            // The body is always sent as HTML. The client uses the default port 25 and secures
+            // the connection (STARTTLS) before it logs in.
             MailAddress from = new MailAddress(From);
             MailAddress to = new MailAddress(mailTo);
-            MailMessage message = new MailMessage(from, to);
-            message.Subject = subject;
-            message.Body = body;
-            message.IsBodyHtml = true;
+            using (MailMessage message = new MailMessage(from, to))
+            {
+                message.Subject = subject;
+                message.Body = body;
+                message.IsBodyHtml = true;
 
-            SmtpClient client = new SmtpClient(smtpServerName);
-            client.Credentials = new System.Net.NetworkCredential(userName, password);
+                using (SmtpClient client = new SmtpClient(smtpServerName))
+                {
+                    client.EnableSsl = true;
+                    client.Credentials = new System.Net.NetworkCredential(userName, password);
 
-            client.Send(message);
+                    client.Send(message);
+                }
+            }
         }
     }
 }

@@ -1,5 +1,7 @@
 using System.Linq;
+using System.Net;
 using System.Net.Mail;
+using System.Text;
 using netDumbster.smtp;
 using Xunit;
 
@@ -7,11 +9,11 @@ namespace Comm.Helper.Tests
 {
     public class MailTests
     {
-        private static EmailHelper Send(int port, bool authentication, string userName, string password)
+        private static EmailHelper Send(int port, bool authentication, string userName, string password, string message = "Body text")
         {
             EmailHelper mail = new EmailHelper();
             mail.SendMail("127.0.0.1", port, "from@site.example", "Site", authentication, userName, password,
-                "to@site.example", "Member", EmailHelper.Prioritys.NORMAL, false, "", "Hello", "Body text");
+                "to@site.example", "Member", EmailHelper.Prioritys.NORMAL, false, "", "Hello", message);
             return mail;
         }
 
@@ -36,10 +38,15 @@ namespace Comm.Helper.Tests
         {
             using (SmtpLoginServer server = new SmtpLoginServer("user@site.example", "secret"))
             {
-                EmailHelper mail = Send(server.Port, true, "user@site.example", "secret");
+                EmailHelper mail = Send(server.Port, true, "user@site.example", "secret", "Body text\r\n.\r\nEnd");
                 Assert.Equal("", mail.ErrorMessage);
                 Assert.Contains("Subject: Hello\r\n", server.Message);
-                Assert.EndsWith("\r\n\r\nBody text\r\n", server.Message);
+                Assert.Contains("\r\nContent-Type: text/plain; charset=\"" + Encoding.Default.WebName + "\"\r\nContent-Transfer-Encoding: 8bit\r\n", server.Message);
+                Assert.EndsWith("\r\n\r\nBody text\r\n.\r\nEnd\r\n", server.Message);
+            }
+            using (SmtpLoginServer server = new SmtpLoginServer("user@site.example", "other"))
+            {
+                Assert.Contains("535", Send(server.Port, true, "user@site.example", "secret").ErrorMessage);
             }
         }
 
@@ -59,10 +66,12 @@ namespace Comm.Helper.Tests
                 SmtpMessage message = Assert.Single(server.ReceivedEmail);
                 Assert.Equal(new[] { "a@site.example", "b@site.example" }, message.ToAddresses.Select(a => a.Address));
                 Assert.Equal("中文标题", message.Subject);
-                server.ClearReceivedEmail();
-
+            }
+            using (SmtpLoginServer server = new SmtpLoginServer("user", "secret", new SmtpClient().Port, true))
+            {
+                ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => certificate.GetCertHashString() == server.Certificate.GetCertHashString();
                 EmailSimpleHelper.SendForNet("user", "secret", "site@site.example", "c@site.example", "Notice", "<p>Hi</p>", "127.0.0.1");
-                Assert.Equal("c@site.example", Assert.Single(server.ReceivedEmail).ToAddresses.Single().Address);
+                Assert.Contains("Subject: Notice\r\n", server.Message);
             }
         });
     }
