@@ -219,14 +219,7 @@ namespace Comm.Helper
                 // charset parameter names that code page, and the text goes as 8bit.
                 strCommand += "charset=\"" + Encoding.Default.WebName + "\"";
                 strCommand += "\r\n";
-                if (Html)
-                {
-                    strCommand += "Content-Transfer-Encoding: 8bit";
-                }
-                else
-                {
-                    strCommand += "Content-Transfer-Encoding: 8bit";
-                }
+                strCommand += "Content-Transfer-Encoding: 8bit";
                 strCommand += "\r\n";
                 strCommand += "Content-Base: " + "\"" + Base + "\"";
                 strCommand += "\r\n\r\n";
