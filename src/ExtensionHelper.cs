@@ -24,8 +24,7 @@ namespace Comm.Helper
                 }
                 catch (Exception ex)
                 {
-                    string strmsg = ex.Message;
-                    throw new Exception(strmsg + "\n序列化失败，请检查所提供的序列化内容和类型...");
+                    throw new Exception(ex.Message + "\n序列化失败，请检查所提供的序列化内容和类型...");
                 }
             }
         }
@@ -43,8 +42,7 @@ namespace Comm.Helper
             {
                 try
                 {
-                    T obj = ((T)json.ReadObject(stream));
-                    return obj;
+                    return (T)json.ReadObject(stream);
                 }
                 catch
                 {

@@ -554,7 +554,7 @@ namespace Comm.Helper
             }
             String[] parts = url.Split('/');
             String lastPart = parts[parts.Length - 1];
-            return lastPart.Split('?')[0]; ;
+            return lastPart.Split('?')[0];
         }
         #endregion
         #region  判断文件是否存在

@@ -21,7 +21,7 @@ namespace Comm.Helper
         {
             // Active shows that Connect succeeded; it does not show whether the server is still
             // connected afterwards.
-            return (Active);
+            return Active;
         }
 
         /// <summary>
@@ -31,8 +31,7 @@ namespace Comm.Helper
         public void SendCommandToServer(string Command)
         {
             NetworkStream stream = GetStream();
-            Byte[] WriteBuffer = new Byte[1024];
-            WriteBuffer = Encoding.Default.GetBytes(Command);
+            Byte[] WriteBuffer = Encoding.Default.GetBytes(Command);
             stream.Write(WriteBuffer, 0, WriteBuffer.Length);
         }
 
@@ -67,7 +66,7 @@ namespace Comm.Helper
         {
             // Searches only the first 10 characters of the reply, or the whole reply where it is
             // shorter.
-            return ((Message.IndexOf(SMTPCode, 0, Math.Min(10, Message.Length)) == -1) ? false : true);
+            return Message.IndexOf(SMTPCode, 0, Math.Min(10, Message.Length)) != -1;
         }
     }
 }

@@ -96,7 +96,6 @@ namespace Comm.Helper
         {
             get
             {
-                HttpContext context = HttpContext.Current;
                 string strCookie = CookieHelper.GetCookie("SteelSERP");
                 if (string.IsNullOrEmpty(strCookie)) return false;
                 return string.Compare(strCookie.Split('|')[2].ToUpper(), "TRUE") == 0;
@@ -130,7 +129,6 @@ namespace Comm.Helper
         {
             get
             {
-                HttpContext context = HttpContext.Current;
                 string strCookie = CookieHelper.GetCookie("adminBriveTra");
                 if (string.IsNullOrEmpty(strCookie)) return false;
                 return string.Compare(strCookie.Split('|')[2].ToUpper(), "TRUE") == 0;
