@@ -178,13 +178,13 @@ namespace Comm.Helper
                 RndFileName = RndFileName.Append(filename);
             else
                 RndFileName = CreateFileName(randomLength);
-            string Extension = RndFileName.Append(Path.GetExtension(postFile.FileName)).ToString();
+            string saveFileName = RndFileName.Append(Path.GetExtension(postFile.FileName)).ToString();
             //保存文件
-            string fileSaveName = savePhysicalPath + Extension;
+            string fileSaveName = savePhysicalPath + saveFileName;
             postFile.SaveAs(fileSaveName);
 
 
-            errresult = Extension;
+            errresult = saveFileName;
             //处理生成缩略图
             if (isThumbnail)
             {
@@ -462,9 +462,9 @@ namespace Comm.Helper
             FileStream stream = null;
             try
             {
-                WebRequest myre = WebRequest.Create(fileURL);
-                using (WebResponse herp = myre.GetResponse())
-                using (Stream file = herp.GetResponseStream())
+                WebRequest request = WebRequest.Create(fileURL);
+                using (WebResponse response = request.GetResponse())
+                using (Stream file = response.GetResponseStream())
                 {
                     stream = new FileStream(filePath, System.IO.FileMode.Create);
                     byte[] wby = new byte[4096];
@@ -808,27 +808,27 @@ namespace Comm.Helper
             System.Drawing.PointF TextPos = new System.Drawing.PointF(0, 0);
 
             //使用灰色在DrawString的时候做偏移虚拟文本阴影     
-            System.Drawing.Brush bush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(255,
+            System.Drawing.Brush shadowBrush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(255,
                 System.Drawing.Color.Black));
 
-            System.Drawing.Brush aListVideogBrush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(255,
+            System.Drawing.Brush outerShadowBrush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(255,
                 System.Drawing.Color.Black));
 
             //在指定位置画阴影背景文字
 
-            g.DrawString(_watermarkText, crFont, bush, TextPos.X, TextPos.Y + 1);
+            g.DrawString(_watermarkText, crFont, shadowBrush, TextPos.X, TextPos.Y + 1);
 
-            g.DrawString(_watermarkText, crFont, bush, TextPos.X + 1, TextPos.Y);
+            g.DrawString(_watermarkText, crFont, shadowBrush, TextPos.X + 1, TextPos.Y);
 
-            g.DrawString(_watermarkText, crFont, aListVideogBrush, TextPos.X + 1, TextPos.Y + 1);
+            g.DrawString(_watermarkText, crFont, outerShadowBrush, TextPos.X + 1, TextPos.Y + 1);
 
-            g.DrawString(_watermarkText, crFont, aListVideogBrush, TextPos.X, TextPos.Y + 2);
+            g.DrawString(_watermarkText, crFont, outerShadowBrush, TextPos.X, TextPos.Y + 2);
 
-            g.DrawString(_watermarkText, crFont, aListVideogBrush, TextPos.X + 2, TextPos.Y);
+            g.DrawString(_watermarkText, crFont, outerShadowBrush, TextPos.X + 2, TextPos.Y);
 
-            bush.Dispose();
+            shadowBrush.Dispose();
 
-            aListVideogBrush.Dispose();
+            outerShadowBrush.Dispose();
 
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 

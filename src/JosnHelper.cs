@@ -24,13 +24,13 @@ namespace Comm.Helper
         /// </summary>
         public static List<int> GetMonth()
         {
-            List<int> years = new List<int>();
+            List<int> months = new List<int>();
            
             for (int i = 1; i <= 12; i++)
             {
-                years.Add(i);
+                months.Add(i);
             }
-            return years;
+            return months;
         }
     }
 }

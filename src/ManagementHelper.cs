@@ -23,10 +23,10 @@ namespace Comm.Helper
             //cpu序列号     
             if (String.IsNullOrEmpty(cpuInfo))
             {
-                using (ManagementClass cimobject2 = new ManagementClass("Win32_Processor"))
-                using (ManagementObjectCollection moc2 = cimobject2.GetInstances())
+                using (ManagementClass mc = new ManagementClass("Win32_Processor"))
+                using (ManagementObjectCollection moc = mc.GetInstances())
                 {
-                    foreach (ManagementObject mo in moc2)
+                    foreach (ManagementObject mo in moc)
                     {
                         // IDs of every processor are joined with no separator, so two CPUs give one
                         // long string.
@@ -51,10 +51,10 @@ namespace Comm.Helper
             String hdInfo = (app != null) ? app.ToString() : "";
             if (String.IsNullOrEmpty(hdInfo))
             {
-                using (ManagementClass cimobject2 = new ManagementClass("Win32_DiskDrive"))
-                using (ManagementObjectCollection moc2 = cimobject2.GetInstances())
+                using (ManagementClass mc = new ManagementClass("Win32_DiskDrive"))
+                using (ManagementObjectCollection moc = mc.GetInstances())
                 {
-                    foreach (ManagementObject mo in moc2)
+                    foreach (ManagementObject mo in moc)
                     {
                         // Disk model names are appended in the order WMI enumerates the drives.
                         hdInfo += (string)mo.Properties["Model"].Value;
