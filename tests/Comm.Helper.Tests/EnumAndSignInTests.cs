@@ -20,7 +20,7 @@ namespace Comm.Helper.Tests
         [Fact]
         public void GetDescriptionGivesTheLabelOfACode()
         {
-            Assert.Equal("交易成功", EnumBase.GetDescription(typeof(EnumDeliveryState), 6));
+            Assert.Equal("交易成功", EnumBase.GetDescription(typeof(EnumDeliveryState), EnumDeliveryState.Success));
             Assert.Equal("Alert(\"{0}\");", EnumBase.GetDescription(typeof(EnumAlertIconType), EnumAlertIconType.Alert));
             Assert.Equal(string.Empty, EnumBase.GetDescription(typeof(EnumSellPaymentReceiveTerm), 0));
         }
