@@ -70,7 +70,14 @@ namespace Comm.Helper.Tests
             using (SmtpLoginServer server = new SmtpLoginServer("user", "secret", new SmtpClient().Port, true))
             {
                 ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => certificate.GetCertHashString() == server.Certificate.GetCertHashString();
-                EmailSimpleHelper.SendForNet("user", "secret", "site@site.example", "c@site.example", "Notice", "<p>Hi</p>", "127.0.0.1");
+                try
+                {
+                    EmailSimpleHelper.SendForNet("user", "secret", "site@site.example", "c@site.example", "Notice", "<p>Hi</p>", "127.0.0.1");
+                }
+                finally
+                {
+                    ServicePointManager.ServerCertificateValidationCallback = null;
+                }
                 Assert.Contains("Subject: Notice\r\n", server.Message);
             }
         });
